@@ -53,7 +53,8 @@ public class EnemySpawner : MonoBehaviour {
 			instance.transform.position = transform.position + (offset + doffset) * i;
 			instance.transform.localScale = instance.transform.localScale * randScale;
 			Enemy_1 e = (instance.GetComponent(type)) as Enemy_1;
-			e.captureScale = randCapScale;
+			if(e != null)
+				e.captureScale = randCapScale;
 		}
 	}
 	

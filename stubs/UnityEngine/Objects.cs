@@ -200,7 +200,6 @@ public class Collision {
 
 public enum KeyCode { Escape }
 
-[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 public class RequireComponent : Attribute {
 	public Type type;
 

@@ -23,8 +23,7 @@ static class Program {
 	}
 
 	static void Main () {
-		Thing("Enemy_1", "Enemy_1", new Vector3()).AddComponent<Enemy_1>();
-		Host.Hold("Enemies/Enemy_1", GameObject.Find("Enemy_1"));
+		Host.Hold("Enemies/Enemy_1", Thing("Enemy_1", "Enemy_1", new Vector3()).AddComponent<Enemy_1>().gameObject);
 		GameObject cube = new GameObject("HealthCube");
 		cube.AddComponent<HealthCubeRotation>().rotation = new Vector3(0, 2, 0);
 		Host.Hold("World/HUD/HealthCube", cube);

@@ -76,12 +76,10 @@ public static class Host {
 				b.started = true;
 				Call(b, "Start");
 			}
-			foreach (MonoBehaviour b in Behaviours().Where(b => b.enabled && b.started))
-				Call(b, "FixedUpdate");
+			Broadcast("FixedUpdate");
 			foreach (Rigidbody body in scene.Select(g => g.GetComponent<Rigidbody>()).Where(r => r != null && !r.isKinematic))
 				body.transform.position += body.velocity * Time.fixedDeltaTime;
-			foreach (MonoBehaviour b in Behaviours().Where(b => b.enabled && b.started))
-				Call(b, "Update");
+			Broadcast("Update");
 			foreach (KeyValuePair<Object, float> due in destroys.Where(d => d.Value <= time).ToList()) {
 				destroys.Remove(due);
 				GameObject g = due.Key as GameObject;
@@ -121,6 +119,12 @@ public static class Host {
 	static void Send (GameObject g, string message, object arg) {
 		foreach (MonoBehaviour b in g.components.OfType<MonoBehaviour>().ToList())
 			Call(b, message, arg);
+	}
+
+	// a message for each enabled behaviour that has started
+	static void Broadcast (string message) {
+		foreach (MonoBehaviour b in Behaviours().Where(b => b.enabled && b.started))
+			Call(b, message);
 	}
 
 	static List<MonoBehaviour> Behaviours () { return scene.ToList().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList(); }

@@ -23,7 +23,7 @@ public class JC_PlayerController : MonoBehaviour {
 	
 	GameObject lastCheckPoint;
 
-	private Vector3 originalScale;
+	private Vector3 originalScale, startPosition;
 	// Use this for initialization
 	void Start () 
 	{
@@ -31,6 +31,7 @@ public class JC_PlayerController : MonoBehaviour {
 		lives = maxLives;
 
 		originalScale = transform.localScale;
+		startPosition = transform.position;
 	}
 	
 	// Update is called once per frame
@@ -97,7 +98,7 @@ public class JC_PlayerController : MonoBehaviour {
 					rigidbody.isKinematic = false;
 
 
-					rigidbody.MovePosition(lastCheckPoint.transform.position);
+					rigidbody.MovePosition(lastCheckPoint != null ? lastCheckPoint.transform.position : startPosition);
 				}
 			}
 		}

@@ -90,9 +90,13 @@ public class JobTests {
 	public void DamageDeathRespawnAndLastLife () {
 		JC_PlayerController ball = Ball();
 		FollowBall follow = Cam(ball.transform);
+		Host.Frame();
+		ball.transform.position = new Vector3(5, -9, 0);
+		Host.Enter(ball.gameObject, Thing("Pit", "OutOfBounds"));
+		Host.Frame(160);
+		Assert.Equal(new Vector3(), ball.transform.position);
 		GameObject checkpoint = Checkpoint();
 		checkpoint.transform.position = new Vector3(2, 3, 0);
-		Host.Frame();
 		Host.Enter(ball.gameObject, checkpoint);
 		Host.Touch(ball.gameObject, Thing("Enemy", "Enemy_2"), Vector3.up);
 		Assert.Equal(2, ball.health);
@@ -102,7 +106,7 @@ public class JobTests {
 		Assert.True(!ball.controlled && ball.rigidbody.isKinematic && ball.transform.localScale.x < 1);
 		Host.Frame(150);
 		Assert.Equal(3, ball.health);
-		Assert.Equal(2, ball.lives);
+		Assert.Equal(1, ball.lives);
 		Assert.Equal(new Vector3(1, 1, 1), ball.transform.localScale);
 		Assert.True(ball.controlled && follow.enabled && !ball.rigidbody.isKinematic);
 		Assert.Equal(checkpoint.transform.position, ball.transform.position);

@@ -52,7 +52,7 @@ public class EnemySpawner : MonoBehaviour {
 			instance.transform.parent = transform;
 			instance.transform.position = transform.position + (offset + doffset) * i;
 			instance.transform.localScale = instance.transform.localScale * randScale;
-			Enemy_1 e = (instance.GetComponent(type)) as Enemy_1;
+			Enemy_1 e = instance.GetComponent(type) as Enemy_1;
 			if(e != null)
 				e.captureScale = randCapScale;
 		}

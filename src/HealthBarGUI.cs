@@ -18,7 +18,7 @@ public class HealthBarGUI : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		float percentage = (float)player.health / (float)player.maxHealth;
+		float percentage = (float)player.health / player.maxHealth;
 
 		Rect p = guiTexture.pixelInset;
 		p.width = percentage * startWidth;

@@ -46,7 +46,7 @@ public class WinTrigger : MonoBehaviour {
 				Color c = tm.color;
 				
 				//could make a function to fade out
-				c.a = c.a + (Time.deltaTime);
+				c.a = c.a + Time.deltaTime;
 				tm.color = c;
 				nextLevelSwitch = true;
 			}

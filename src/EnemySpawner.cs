@@ -44,13 +44,13 @@ public class EnemySpawner : MonoBehaviour {
 		{
 			float randScale = UnityEngine.Random.Range(minScale, maxScale);
 			int randCapScale = UnityEngine.Random.Range(minCapScaleFactor, maxCapScaleFactor);
-			Vector3 doffset = new Vector3(UnityEngine.Random.Range(offsetRandom.x, -offsetRandom.x),
+			Vector3 randOffset = new Vector3(UnityEngine.Random.Range(offsetRandom.x, -offsetRandom.x),
 			                              UnityEngine.Random.Range(offsetRandom.y, -offsetRandom.y),
 			                              UnityEngine.Random.Range(offsetRandom.z, -offsetRandom.z));
 
 			GameObject instance = (GameObject)Instantiate(enemy);
 			instance.transform.parent = transform;
-			instance.transform.position = transform.position + (offset + doffset) * i;
+			instance.transform.position = transform.position + (offset + randOffset) * i;
 			instance.transform.localScale = instance.transform.localScale * randScale;
 			Enemy_1 e = instance.GetComponent(type) as Enemy_1;
 			if(e != null)

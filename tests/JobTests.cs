@@ -5,7 +5,7 @@ using Xunit;
 // the stand-in keeps its scene in static state
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// a test for each job of ../shared/JOBS.md, with the branches it rests on; each starts from an empty scene
+// a test for each thing the scripts do, with the branches it rests on; each starts from an empty scene
 public class JobTests {
 	public JobTests () { Host.Clear(); }
 

@@ -45,8 +45,8 @@ public class EnemySpawner : MonoBehaviour {
 			float randScale = UnityEngine.Random.Range(minScale, maxScale);
 			int randCapScale = UnityEngine.Random.Range(minCapScaleFactor, maxCapScaleFactor);
 			Vector3 randOffset = new Vector3(UnityEngine.Random.Range(offsetRandom.x, -offsetRandom.x),
-			                              UnityEngine.Random.Range(offsetRandom.y, -offsetRandom.y),
-			                              UnityEngine.Random.Range(offsetRandom.z, -offsetRandom.z));
+			                                 UnityEngine.Random.Range(offsetRandom.y, -offsetRandom.y),
+			                                 UnityEngine.Random.Range(offsetRandom.z, -offsetRandom.z));
 
 			GameObject instance = (GameObject)Instantiate(enemy);
 			instance.transform.parent = transform;
